@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class FogMover : MonoBehaviour
+{
+    public float walkMoveSpeed = 0.05f;
+    public float runMoveSpeed = 0.1f;
+    private float m_offset;
+    
+    private void Update()
+    {
+        float num = (this.m_offset + (Time.deltaTime * this.runMoveSpeed)) % 1f;
+        this.m_offset = num;
+        base.renderer.material.SetTextureOffset("_MainTex", new Vector2(this.m_offset, 0f));
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SampleInfo : MonoBehaviour {
+
+	//displays GUI for the sample
+	void OnGUI () {
+		GUILayout.Label("iTween can spin, shake, punch, move, handle audio, fade color and transparency \nand much more with each task needing only one line of code.");
+		// Horizontal group puts the text and button on one row; it must be closed by
+		// EndHorizontal.
+		GUILayout.BeginHorizontal();
+			GUILayout.Label("iTween works with C#, JavaScript and Boo. For full documentation and examples visit:");
+			if(GUILayout.Button("http://itween.pixelplacement.com")){
+				Application.OpenURL("http://itween.pixelplacement.com");	
+			}
+		GUILayout.EndHorizontal();
+	}
+}
