@@ -24,7 +24,7 @@ public class Weapon : MonoBehaviour {
 	
 	private State m_state;
 	#region Target
-	protected Unit m_target;
+	protected BaseUnit m_target;
 	
 	#endregion
 	
@@ -187,7 +187,7 @@ public class Weapon : MonoBehaviour {
 	
 	public AudioClip onFireAC;
 	
-	public void setTarget(Unit target) {
+	public void setTarget(BaseUnit target) {
 		m_target = target;
 	}
 	

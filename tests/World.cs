@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
+/// <summary>Loads a scene into the one engine world the tests share.</summary>
+public static class World
+{
+	public const int TEST_SCENE = 99;
+
+	public static void load( Action builder )
+	{
+		Engine.reset();
+		Engine.register( TEST_SCENE, builder );
+		Engine.load( TEST_SCENE );
+		Engine.step();
+	}
+
+	/// <summary>Mouse down at a point for one frame, then up.</summary>
+	public static void tapAt( float x, float y, float seconds = 0 )
+	{
+		Input.setMouse( new Vector3( x, y, 0 ), true );
+		Engine.run( seconds );
+		Input.setMouse( new Vector3( x, y, 0 ), false );
+		Engine.step();
+	}
+
+	public static T find<T>( string name ) where T : Component
+	{
+		GameObject go = GameObject.Find( name );
+		return go ? go.GetComponent<T>() : null;
+	}
+}
+
+/// <summary>Records the ids that reach it as onPressCBF.</summary>
+public class PressRecorder : MonoBehaviour
+{
+	public System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>();
+	void onPressCBF( string id ) { ids.Add( id ); }
+}
