@@ -327,7 +327,7 @@ namespace UnityEngine
 		/// <summary>Clears the engine's world: objects, settings, time and input, as a new run has them.</summary>
 		public static void reset()
 		{
-			foreach( GameObject go in m_objects.ToArray() ) { kill( go, false ); }
+			foreach( GameObject go in m_objects.ToArray() ) { kill( go ); }
 			m_objects.Clear();
 			m_coroutines.Clear();
 			m_destroys.Clear();
@@ -350,7 +350,7 @@ namespace UnityEngine
 		/// <summary>Destroys every scene object and builds scene level with its registered builder.</summary>
 		public static void load( int level )
 		{
-			foreach( GameObject go in m_objects.ToArray() ) { kill( go, true ); }
+			foreach( GameObject go in m_objects.ToArray() ) { kill( go ); }
 			m_objects.Clear();
 			m_coroutines.Clear();
 			m_destroys.Clear();
@@ -593,15 +593,15 @@ namespace UnityEngine
 				if( d.Value > Time.time ) { continue; }
 				m_destroys.Remove( d );
 				GameObject go = d.Key as GameObject;
-				if( go != null ) { kill( go, true ); } else { destroy( d.Key, 0 ); }
+				if( go != null ) { kill( go ); } else { destroy( d.Key, 0 ); }
 			}
 		}
 
-		private static void kill( GameObject go, bool notify )
+		private static void kill( GameObject go )
 		{
 			if( go.m_destroyed ) { return; }
-			foreach( Transform child in go.transform.children() ) { kill( child.gameObject, notify ); }
-			if( notify && go.active && !go.m_prefab )
+			foreach( Transform child in go.transform.children() ) { kill( child.gameObject ); }
+			if( go.active && !go.m_prefab )
 			{
 				foreach( Component c in go.m_components.ToArray() )
 				{
