@@ -12,6 +12,8 @@ public static class Host
 	public static void register()
 	{
 		Engine.register( 0, MenuScene.build );
+		Engine.register( 1, () => BattleScene.build( 1 ) );
+		Engine.register( 2, () => BattleScene.build( 2 ) );
 	}
 
 	/// <summary>A new run: the engine's world cleared and scene 0 started.</summary>

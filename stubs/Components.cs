@@ -88,8 +88,13 @@ namespace UnityEngine
 
 	public class Animation : Behaviour, IEnumerable
 	{
-		private readonly List<AnimationState> m_states = new List<AnimationState>();
+		private List<AnimationState> m_states = new List<AnimationState>();
 		private string m_current;
+
+		internal override void copied()
+		{
+			m_states = m_states.ConvertAll( s => new AnimationState { name = s.name, clip = s.clip, speed = s.speed } );
+		}
 
 		public void AddClip( AnimationClip clip, string newName )
 		{

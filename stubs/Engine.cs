@@ -190,6 +190,9 @@ namespace UnityEngine
 		public void SendMessage( string methodName, object value ) { m_gameObject.SendMessage( methodName, value ); }
 		public void SendMessageUpwards( string methodName ) { m_gameObject.SendMessageUpwards( methodName ); }
 		public void SendMessageUpwards( string methodName, object value ) { m_gameObject.SendMessageUpwards( methodName, value ); }
+
+		/// <summary>Called on an Instantiate copy once its fields are copied.</summary>
+		internal virtual void copied() { }
 	}
 
 	public class Behaviour : Component
@@ -678,6 +681,7 @@ namespace UnityEngine
 					f.SetValue( to, remap( f.GetValue( from ), map ) );
 				}
 			}
+			to.copied();
 		}
 
 		private static object remap( object value, Dictionary<object, object> map )
