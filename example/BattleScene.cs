@@ -82,11 +82,15 @@ public static class BattleScene
 		return c;
 	}
 
+	private static GameObject s_hitEffect, s_deadEffect;
+
 	private static T unit<T>( string name, int index, float hitPoints, float damage, float range ) where T : BaseUnit
 	{
 		GameObject go = new GameObject( name );
 		go.layer = PLAYER_LAYER;
 		Damagable d = go.AddComponent<Damagable>();
+		d.onHitEffect = s_hitEffect;
+		d.onDeadEffect = s_deadEffect;
 		d.hitPoints = hitPoints;
 		d.removalTime = 1.5f;
 		d.baseGold = 5;
@@ -137,6 +141,8 @@ public static class BattleScene
 
 	private static void buildUnits()
 	{
+		s_hitEffect = Engine.prefab( new GameObject( "HitEffect" ) );
+		s_deadEffect = Engine.prefab( new GameObject( "DeadEffect" ) );
 		unitPrefabs = new GameObject[7];
 		unitPrefabs[0] = unit<Solider>( "Commoner", 0, 5, 1, 2 ).gameObject;
 
@@ -250,6 +256,16 @@ public static class BattleScene
 		master.AddComponent<SpawnerSetter>().spawners = new Spawner2[] { first };
 	}
 
+	/// <summary>A spell with its sound and its effect object, which shows while the spell is on.</summary>
+	private static void spell<T>( string name, GameObject parent ) where T : BaseSpell
+	{
+		GameObject go = Build.obj( name, parent );
+		Build.audio( go, name.ToLower(), true );
+		T s = go.AddComponent<T>();
+		s.effect = Build.obj( name + "Effect", go );
+		s.effect.SetActiveRecursively( false );
+	}
+
 	private static GameObject buildGUI()
 	{
 		GameObject gui = new GameObject( "GUI" );
@@ -293,6 +309,15 @@ public static class BattleScene
 			b.spellTex.pixelInset = new Rect( -234, -26, 100, 6 );
 			Build.text( "cost", b.gameObject, 0.5f, 0.89f, string.Empty ).pixelOffset = new Vector2( -234, -30 );
 		}
+
+		GameObject spells = Build.obj( "GlobalSpells", gui );
+		spells.AddComponent<GlobalSpells>();
+		spell<HellfireSpell>( "Hellfire", spells );
+		spell<FrostSpell>( "Frost", spells );
+		spell<BloodlustSpell>( "Bloodlust", spells );
+		Build.button( "HELL_FIRE", spells, 0.38f, 0.1f );
+		Build.button( "FROST_BANE", spells, 0.5f, 0.1f );
+		Build.button( "BLOOD_LUST", spells, 0.62f, 0.1f );
 
 		GameObject blood = Build.obj( "BloodSplatter", gui );
 		GUITexture bloodTex = blood.AddComponent<GUITexture>();

@@ -73,6 +73,7 @@ public class BaseUnit : MonoBehaviour {
 
 		private static int UNIT_UNIQUE_INDEX;
 		public float runHealFadeTime;
+		protected GlobalSpells m_globalSpells;
 
 	
 		// Use this for initialization
@@ -108,6 +109,31 @@ public class BaseUnit : MonoBehaviour {
 			m_lookTarget = transform.position + new Vector3(dir,0,0);
 			
 			setState(BaseUnit.State.IDLE);
+			
+			m_globalSpells = (GlobalSpells)FindObjectOfType(typeof(GlobalSpells));
+		}
+		
+		// Spells act on live enemies only: each frame while on, and once as each starts and ends.
+		void OnEnable() {
+			GlobalSpellsCBF.onSpellStart += onSpellStart;
+			GlobalSpellsCBF.onSpellEnd += onSpellEnd;
+		}
+		
+		void OnDisable() {
+			GlobalSpellsCBF.onSpellStart -= onSpellStart;
+			GlobalSpellsCBF.onSpellEnd -= onSpellEnd;
+		}
+		
+		void onSpellStart(GlobalSpells.SpellType spellType) {
+			if ( m_isEnemy && m_globalSpells && isAlive() ) {
+				m_globalSpells.startSpell(spellType, this);
+			}
+		}
+		
+		void onSpellEnd(GlobalSpells.SpellType spellType) {
+			if ( m_isEnemy && m_globalSpells && isAlive() ) {
+				m_globalSpells.endSpell(spellType, this);
+			}
 		}
 		
 		public void setZPos(float zPos) {
@@ -180,6 +206,10 @@ public class BaseUnit : MonoBehaviour {
 			
 			if ( isAlive()) {
 				handleStates(dt);
+				
+				if ( m_isEnemy && m_globalSpells ) {
+					m_globalSpells.updateSpell(this);
+				}
 			}
 			
 			// Rotation is smoothed even while dead, towards the last look target.

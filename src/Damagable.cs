@@ -237,8 +237,11 @@ public class Damagable : MonoBehaviour
 
     private void createEffect(Vector3 pos, bool dead, Quaternion quat)
     {
-        if (this.onDeadEffect && dead)
+        GameObject effect = dead ? this.onDeadEffect : this.onHitEffect;
+        if (effect)
         {
+            GameObject effectInstance = (GameObject)GameObject.Instantiate(effect, pos, quat);
+            GameObject.Destroy(effectInstance, this.effectTime);
         }
     }
 

@@ -16,6 +16,7 @@ public class GoldBug : MonoBehaviour
 
     private void buyProduct(string productID)
     {
+        IABAndroid.purchaseProduct(productID);
     }
 
     private void Start()

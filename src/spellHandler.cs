@@ -90,6 +90,21 @@ public class GlobalSpells : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// A spell button is named by its SpellType; a press casts that spell unless it is already on.
+	/// </summary>
+	private void onPressCBF( string id )
+	{
+		if( System.Enum.IsDefined( typeof( SpellType ), id ) )
+		{
+			SpellType spellType = (SpellType)System.Enum.Parse( typeof( SpellType ), id );
+			if( !isSpellOn( spellType ) )
+			{
+				enableSpell( spellType );
+			}
+		}
+	}
+	
 	public void enableSpell( GlobalSpells.SpellType spellType )
 	{
 		BaseSpell spell = getSpell( spellType );
