@@ -26,15 +26,20 @@ public static class BattleScene
 		Engine.resource( "Commoner", unitPrefabs[0] );
 		Engine.resource( "Archer", unitPrefabs[1] );
 		Engine.resource( "Materials/Cloth_bad", new Material( "Cloth_bad" ) );
+		Engine.resource( "Fonts/Arial_smaller", new Font( "Arial_smaller" ) );
 
 		GameObject cam = Build.obj( "Main Camera", null, 0, 5, -20 );
 		cam.AddComponent<Camera>();
 		cam.AddComponent<SimpleCamera>();
 		Build.obj( "Light", null ).AddComponent<Light>();
+		buildScenery( cam );
 
 		GUICreator creator = Build.obj( "GUICreator", null ).AddComponent<GUICreator>();
-		creator.gui960x640 = creator.gui1024x768 = creator.gui480x320 = creator.guiUnknown = buildGUI();
-		creator.objectsToDisable = new string[0];
+		creator.gui960x640 = buildGUI( "GUI960x640" );
+		creator.gui1024x768 = buildGUI( "GUI1024x768" );
+		creator.gui480x320 = buildGUI( "GUI480x320" );
+		creator.guiUnknown = buildGUI( "GUIUnknown" );
+		creator.objectsToDisable = new string[] { "EditorGrid" };
 
 		buildKing( level == 2 );
 		Build.audio( Build.obj( "Heartbeat", null ), "heartbeat", true ).gameObject.AddComponent<KingsHeartbeat>();
@@ -68,6 +73,27 @@ public static class BattleScene
 		Build.audio( Build.obj( "DefeatMusic", null ), "defeatMusic", false ).clip.length = 10;
 
 		Build.obj( "Screenshot", null ).AddComponent<TakeScreenshot>();
+	}
+
+	/// <summary>Sky planes that wrap round, scrolling fog, a windmill, and what the creators spawn.</summary>
+	private static void buildScenery( GameObject cam )
+	{
+		Mover sky = Build.obj( "SkyPlanes", cam, 20, 15, 10 ).AddComponent<Mover>();
+		sky.moveSpeed = -5;
+		sky.startPosX = 60;
+		sky.endPosX = -30;
+		GameObject fog = Build.obj( "Fog", null, 20, 1, 5 );
+		fog.AddComponent<Renderer>().sharedMaterial = new Material( "Fog" );
+		fog.AddComponent<FogMover>();
+		Build.obj( "Windmill", null, 30, 4, 15 ).AddComponent<Spinner>();
+		Build.obj( "EditorGrid", null );
+		Build.obj( "Grass", null ).AddComponent<QualityDestroyer>().qualityLevel = 0;
+
+		Build.obj( "TorchCreator", null, -8, 0, 3 ).AddComponent<Creator>().prefab = Engine.prefab( new GameObject( "Torch" ) );
+		CreatorEx banner = Build.obj( "BannerCreator", null, -8, 3, 0 ).AddComponent<CreatorEx>();
+		banner.prefab = Engine.prefab( new GameObject( "Banner" ) );
+		banner.prefabDroid = Engine.prefab( new GameObject( "BannerDroid" ) );
+		banner.prefabIOS = Engine.prefab( new GameObject( "BannerIOS" ) );
 	}
 
 	private static TextAsset data( string file )
@@ -266,10 +292,12 @@ public static class BattleScene
 		s.effect.SetActiveRecursively( false );
 	}
 
-	private static GameObject buildGUI()
+	private static GameObject buildGUI( string name )
 	{
-		GameObject gui = new GameObject( "GUI" );
+		GameObject gui = new GameObject( name );
 		GameScript game = gui.AddComponent<GameScript>();
+		gui.AddComponent<GuiRectHelper>();
+		gui.AddComponent<FontResizer>();
 		Build.audio( gui, "nextRound", false );
 		game.healthGT = Build.text( "health", gui, 0.1f, 0.95f, string.Empty );
 		game.steelGT = Build.text( "steel", gui, 0.3f, 0.95f, string.Empty );
@@ -308,7 +336,14 @@ public static class BattleScene
 			b.spellTex.texture = Build.texture( "bar" );
 			b.spellTex.pixelInset = new Rect( -234, -26, 100, 6 );
 			Build.text( "cost", b.gameObject, 0.5f, 0.89f, string.Empty ).pixelOffset = new Vector2( -234, -30 );
+			if( i == 6 ) {
+				b.gameObject.AddComponent<SpellUnlocker>();
+			}
 		}
+
+		GameObject paused = Build.obj( "PausedGUI", gui );
+		paused.AddComponent<GUIPaused>().objectToEnable = Build.obj( "pausedAnchor", paused );
+		Build.text( "pausedText", paused, 0.5f, 0.5f, "Paused" );
 
 		GameObject spells = Build.obj( "GlobalSpells", gui );
 		spells.AddComponent<GlobalSpells>();

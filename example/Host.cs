@@ -14,6 +14,7 @@ public static class Host
 		Engine.register( 0, MenuScene.build );
 		Engine.register( 1, () => BattleScene.build( 1 ) );
 		Engine.register( 2, () => BattleScene.build( 2 ) );
+		Engine.register( 3, SamplesScene.build );
 	}
 
 	/// <summary>A new run: the engine's world cleared and scene 0 started.</summary>

@@ -34,7 +34,10 @@ public static class MenuScene
 		menu.goldGT = Build.text( "gold", main, 0.8f, 0.9f, string.Empty );
 		string[] ids = { "start", "shop", "credits", "graphics", "gamecenter", "quit" };
 		for( int i = 0; i < ids.Length; i++ ) {
-			Build.button( ids[i], main, 0.5f, 0.8f - i * 0.1f );
+			TouchButton2 b = Build.button( ids[i], main, 0.5f, 0.8f - i * 0.1f );
+			if( i == 0 ) {
+				b.gameObject.AddComponent<BlinkScript>();
+			}
 		}
 		ToggleButton toggle = Build.button<ToggleButton>( "soundToggle", main, 0.1f, 0.1f );
 		toggle.constant = GlobalShop.Constants.MUSIC;
