@@ -78,9 +78,7 @@ public class BaseUnit : MonoBehaviour {
 	
 		// Use this for initialization
 		public virtual void Start () {
-	     	// The static counter is never incremented here, so every unit gets the same suffix
-	     	// unless it is changed elsewhere.
-	     	name += UNIT_UNIQUE_INDEX.ToString();
+	     	name += (UNIT_UNIQUE_INDEX++).ToString();
 
 			UnitManager.unitEnterExit();
 	

@@ -88,6 +88,7 @@ public class BattleTests
 
 		BaseUnit near = enemy( 0, -1 );
 		BaseUnit far = enemy( 0, 5 );
+		Assert.NotEqual( near.name, far.name );
 		MenuTests.run( "wait 0.3" );
 		float steel = k.getMana();
 		MenuTests.run( "press X", "wait 0.6", "tap attack", "wait 0.1" );
@@ -162,7 +163,7 @@ public class BattleTests
 
 		King k = king();
 		MenuTests.run( "tap GUI_slot0" );
-		Assert.Null( GameObject.Find( "Commoner(Clone)0" ) );
+		Assert.Empty( Object.FindObjectsOfType( typeof( Solider ) ) );
 		MenuTests.run( "wait 3" );
 		float steel = k.getMana();
 		MenuTests.run( "tap GUI_slot0", "tap GUI_slot0" );
