@@ -84,10 +84,15 @@ public static class Host
 			return;
 		}
 		Rect r = gt.GetScreenRect();
-		Vector3 centre = new Vector3( r.x + r.width / 2, r.y + r.height / 2, 0 );
-		Input.setMouse( centre, true );
+		tapAt( new Vector3( r.x + r.width / 2, r.y + r.height / 2, 0 ), time );
+	}
+
+	/// <summary>Mouse down at a point, held the given seconds (at least a frame), released, and a frame to settle.</summary>
+	public static void tapAt( Vector3 point, float time )
+	{
+		Input.setMouse( point, true );
 		Engine.run( time );
-		Input.setMouse( centre, false );
+		Input.setMouse( point, false );
 		Engine.step();
 	}
 

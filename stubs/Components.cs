@@ -160,11 +160,11 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision( int layer1, int layer2 ) { IgnoreLayerCollision( layer1, layer2, true ); }
 		public static void IgnoreLayerCollision( int layer1, int layer2, bool ignore )
 		{
-			long key = System.Math.Min( layer1, layer2 ) * 64L + System.Math.Max( layer1, layer2 );
-			if( ignore ) { s_ignored.Add( key ); } else { s_ignored.Remove( key ); }
+			if( ignore ) { s_ignored.Add( pair( layer1, layer2 ) ); } else { s_ignored.Remove( pair( layer1, layer2 ) ); }
 		}
 
-		private static bool ignored( int a, int b ) { return s_ignored.Contains( System.Math.Min( a, b ) * 64L + System.Math.Max( a, b ) ); }
+		private static long pair( int a, int b ) { return System.Math.Min( a, b ) * 64L + System.Math.Max( a, b ); }
+		private static bool ignored( int a, int b ) { return s_ignored.Contains( pair( a, b ) ); }
 
 		internal static void step( float dt )
 		{

@@ -58,8 +58,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> m_components = new List<Component>();
@@ -146,7 +144,6 @@ namespace UnityEngine
 		{
 			foreach( Component c in m_components.ToArray() ) { Engine.call( c, methodName, value ); }
 		}
-		public void SendMessage( string methodName, object value, SendMessageOptions options ) { SendMessage( methodName, value ); }
 
 		public void SendMessageUpwards( string methodName ) { SendMessageUpwards( methodName, null ); }
 		public void SendMessageUpwards( string methodName, object value )
@@ -156,7 +153,6 @@ namespace UnityEngine
 				if( t.gameObject.active ) { t.gameObject.SendMessage( methodName, value ); }
 			}
 		}
-		public void SendMessageUpwards( string methodName, object value, SendMessageOptions options ) { SendMessageUpwards( methodName, value ); }
 
 		public static GameObject Find( string name )
 		{
@@ -216,7 +212,6 @@ namespace UnityEngine
 		internal bool m_started;
 
 		public Coroutine StartCoroutine( IEnumerator routine ) { return Engine.startCoroutine( this, routine ); }
-		public void StopAllCoroutines() { Engine.stopCoroutines( this ); }
 		public static void print( object message ) { Debug.Log( message ); }
 	}
 
@@ -226,7 +221,6 @@ namespace UnityEngine
 		private Quaternion m_localRotation = Quaternion.identity;
 		private Transform m_parent;
 		private readonly List<Transform> m_children = new List<Transform>();
-		public Vector3 localScale = Vector3.one;
 
 		internal Transform[] children() { return m_children.ToArray(); }
 
@@ -268,7 +262,6 @@ namespace UnityEngine
 		public Transform GetChild( int index ) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
-		public void LookAt( Transform target ) { LookAt( target.position ); }
 		public void LookAt( Vector3 worldPosition )
 		{
 			Vector3 d = worldPosition - position;
@@ -299,7 +292,6 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static float fixedDelta = 1f / 30f;
-		public static int errorCount;
 		public static bool quitRequested;
 
 		private static readonly Dictionary<int, Action> m_builders = new Dictionary<int, Action>();
@@ -330,13 +322,9 @@ namespace UnityEngine
 		/// <summary>Clears the engine's world: objects, settings, time and input, as a new run has them.</summary>
 		public static void reset()
 		{
-			foreach( GameObject go in m_objects.ToArray() ) { kill( go ); }
-			m_objects.Clear();
-			m_coroutines.Clear();
-			m_destroys.Clear();
+			clearScene();
 			m_resources.Clear();
 			m_levelToLoad = -1;
-			errorCount = 0;
 			quitRequested = false;
 			PlayerPrefs.DeleteAll();
 			QualitySettings.s_level = 3;
@@ -353,16 +341,22 @@ namespace UnityEngine
 		/// <summary>Destroys every scene object and builds scene level with its registered builder.</summary>
 		public static void load( int level )
 		{
-			foreach( GameObject go in m_objects.ToArray() ) { kill( go ); }
-			m_objects.Clear();
-			m_coroutines.Clear();
-			m_destroys.Clear();
+			clearScene();
 			Application.s_loadedLevel = level;
 			Action builder;
 			if( !m_builders.TryGetValue( level, out builder ) ) { Debug.Log( "no scene " + level ); return; }
 			m_loading = true;
 			try { builder(); } finally { m_loading = false; }
 			foreach( GameObject go in m_objects.ToArray() ) { wake( go ); }
+		}
+
+		/// <summary>Destroys every scene object, with its coroutines and pending destroys.</summary>
+		private static void clearScene()
+		{
+			foreach( GameObject go in m_objects.ToArray() ) { kill( go ); }
+			m_objects.Clear();
+			m_coroutines.Clear();
+			m_destroys.Clear();
 		}
 
 		internal static void requestLoad( int level ) { m_levelToLoad = level; }
@@ -469,11 +463,14 @@ namespace UnityEngine
 		{
 			if( go.m_prefab || m_loading || !m_objects.Contains( go ) ) { return; }
 			if( go.active ) { wake( go ); return; }
-			foreach( Component c in go.m_components.ToArray() )
-			{
-				Behaviour b = c as Behaviour;
-				if( b is MonoBehaviour && ( (MonoBehaviour)b ).m_awoken && b.enabled ) { call( b, "OnDisable", null ); }
-			}
+			foreach( Component c in go.m_components.ToArray() ) { disabled( c ); }
+		}
+
+		/// <summary>OnDisable for a script that was awake and enabled.</summary>
+		private static void disabled( Component c )
+		{
+			MonoBehaviour b = c as MonoBehaviour;
+			if( b != null && b.m_awoken && b.enabled ) { call( b, "OnDisable", null ); }
 		}
 
 		internal static void enabledChanged( Behaviour b )
@@ -527,7 +524,6 @@ namespace UnityEngine
 			}
 			catch( Exception e )
 			{
-				errorCount++;
 				Debug.LogError( c.GetType().Name + "." + name + ": " + ( e.InnerException ?? e ) );
 			}
 		}
@@ -540,11 +536,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void stopCoroutines( MonoBehaviour owner )
-		{
-			foreach( Coroutine co in m_coroutines ) { if( co.m_owner == (object)owner ) { co.m_done = true; } }
-		}
-
 		private static void advance( Coroutine co )
 		{
 			try
@@ -553,7 +544,6 @@ namespace UnityEngine
 			}
 			catch( Exception e )
 			{
-				errorCount++;
 				co.m_done = true;
 				Debug.LogError( co.m_owner.GetType().Name + " coroutine: " + e );
 				return;
@@ -580,8 +570,7 @@ namespace UnityEngine
 			Component c = obj as Component;
 			if( c != null && t <= 0 )
 			{
-				Behaviour b = c as Behaviour;
-				if( b is MonoBehaviour && ( (MonoBehaviour)b ).m_awoken && b.enabled && c.gameObject.active ) { call( b, "OnDisable", null ); }
+				if( c.gameObject.active ) { disabled( c ); }
 				c.m_destroyed = true;
 				c.gameObject.m_components.Remove( c );
 				return;
@@ -606,11 +595,7 @@ namespace UnityEngine
 			foreach( Transform child in go.transform.children() ) { kill( child.gameObject ); }
 			if( go.active && !go.m_prefab )
 			{
-				foreach( Component c in go.m_components.ToArray() )
-				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if( b != null && b.m_awoken && b.enabled ) { call( b, "OnDisable", null ); }
-				}
+				foreach( Component c in go.m_components.ToArray() ) { disabled( c ); }
 			}
 			go.m_destroyed = true;
 			foreach( Component c in go.m_components ) { c.m_destroyed = true; }
@@ -653,10 +638,9 @@ namespace UnityEngine
 			go.m_active = source.m_active;
 			map[source] = go;
 			map[source.transform] = go.transform;
+			go.transform.parent = parent;
 			go.transform.localPosition = parent == null ? Vector3.zero : source.transform.localPosition;
 			go.transform.localRotation = source.transform.localRotation;
-			go.transform.localScale = source.transform.localScale;
-			if( parent != null ) { go.transform.parent = parent; go.transform.localPosition = source.transform.localPosition; go.transform.localRotation = source.transform.localRotation; }
 			foreach( Component c in source.m_components )
 			{
 				if( c is Transform ) { continue; }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2( float x, float y ) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2( 0, 0 ); } }
 		public static implicit operator Vector2( Vector3 v ) { return new Vector2( v.x, v.y ); }
 		public static implicit operator Vector3( Vector2 v ) { return new Vector3( v.x, v.y, 0 ); }
 		public override string ToString() { return "(" + x + ", " + y + ")"; }
@@ -21,7 +20,6 @@ namespace UnityEngine
 		public Vector3( float x, float y ) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero { get { return new Vector3( 0, 0, 0 ); } }
-		public static Vector3 one { get { return new Vector3( 1, 1, 1 ); } }
 		public static Vector3 up { get { return new Vector3( 0, 1, 0 ); } }
 		public static Vector3 right { get { return new Vector3( 1, 0, 0 ); } }
 		public static Vector3 forward { get { return new Vector3( 0, 0, 1 ); } }
@@ -48,8 +46,6 @@ namespace UnityEngine
 		public override bool Equals( object o ) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
 
-		public static float Distance( Vector3 a, Vector3 b ) { return ( a - b ).magnitude; }
-		public static float Dot( Vector3 a, Vector3 b ) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross( Vector3 a, Vector3 b )
 		{
 			return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x );
@@ -178,7 +174,6 @@ namespace UnityEngine
 		public Color( float r, float g, float b, float a ) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white { get { return new Color( 1, 1, 1, 1 ); } }
 		public static Color gray { get { return new Color( 0.5f, 0.5f, 0.5f, 1 ); } }
-		public static Color black { get { return new Color( 0, 0, 0, 1 ); } }
 		public static Color operator *( Color c, float d ) { return new Color( c.r * d, c.g * d, c.b * d, c.a * d ); }
 		public static Color Lerp( Color a, Color b, float t )
 		{
@@ -209,9 +204,6 @@ namespace UnityEngine
 		public static int Clamp( int v, int min, int max ) { return v < min ? min : v > max ? max : v; }
 		public static float Abs( float v ) { return Math.Abs( v ); }
 		public static float Sin( float v ) { return (float)Math.Sin( v ); }
-		public static float Min( float a, float b ) { return Math.Min( a, b ); }
-		public static float Max( float a, float b ) { return Math.Max( a, b ); }
-		public static float Lerp( float a, float b, float t ) { return a + ( b - a ) * Clamp( t, 0, 1 ); }
 		public static float DeltaAngle( float current, float target )
 		{
 			float d = ( target - current ) % 360;
@@ -225,7 +217,6 @@ namespace UnityEngine
 	{
 		private static System.Random s_random = new System.Random( 1 );
 		public static int seed { set { s_random = new System.Random( value ); } }
-		public static float value { get { return (float)s_random.NextDouble(); } }
 		public static int Range( int min, int max ) { return max <= min ? min : s_random.Next( min, max ); }
 		public static float Range( float min, float max ) { return min + ( max - min ) * ( s_random.Next( 0, 16777217 ) / 16777216f ); }
 	}

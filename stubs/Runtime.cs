@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return s_deltaTime; } }
 		public static float time { get { return s_time; } }
 		public static float realtimeSinceStartup { get { return s_realTime; } }
-		public static int frameCount { get { return s_frame; } }
 	}
 
 	public enum KeyCode { None, Space, A, D, S, W, X, UpArrow, DownArrow, RightArrow, LeftArrow, Escape }

@@ -17,19 +17,9 @@ public static class World
 		Engine.step();
 	}
 
-	/// <summary>Mouse down at a point for one frame, then up.</summary>
 	public static void tapAt( float x, float y, float seconds = 0 )
 	{
-		Input.setMouse( new Vector3( x, y, 0 ), true );
-		Engine.run( seconds );
-		Input.setMouse( new Vector3( x, y, 0 ), false );
-		Engine.step();
-	}
-
-	public static T find<T>( string name ) where T : Component
-	{
-		GameObject go = GameObject.Find( name );
-		return go ? go.GetComponent<T>() : null;
+		Host.tapAt( new Vector3( x, y, 0 ), seconds );
 	}
 }
 
