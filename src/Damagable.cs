@@ -96,7 +96,7 @@ public class Damagable : MonoBehaviour
     public void damage(float dmAmnt, Vector3 pos, Quaternion quat,  DamageType dt)
     {
         this._damage(dmAmnt, dt);
-        if (this.m_hitPoints >= 0)
+        if (this.m_hitPoints > 0)
         {
             this.createEffect(pos, false, quat);
         }

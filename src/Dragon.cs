@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// King movement with vertical flight. W and Up give moveUp -1, S and Down give +1. Horizontal
+/// King movement with vertical flight. W and Up give moveUp +1, S and Down give -1. Horizontal
 /// input is never set, so it is always 0.
 /// </summary>
 public class Dragon : King {
@@ -20,10 +20,10 @@ public class Dragon : King {
 		if ( !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.RightArrow) && right) {
 		}
 		if ( Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.UpArrow) ) {
-			moveUp = -1.0f;
+			moveUp = 1.0f;
 		}
 		if ( Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.DownArrow) ) {
-			moveUp = 1.0f;
+			moveUp = -1.0f;
 		}
 
 		if ( Input.GetKeyDown(KeyCode.X) || attackIn ) {

@@ -282,7 +282,7 @@ public class GameScript : MonoBehaviour {
 
     if( Input.GetKeyDown( KeyCode.Space ) ) {
       string filename = Application.dataPath;
-      filename += "screen.png";
+      filename += "/screen.png";
       Debug.Log ("captureScreenshot:" + filename );
       Application.CaptureScreenshot( filename );
     }

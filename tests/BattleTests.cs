@@ -103,9 +103,9 @@ public class BattleTests
 		battle( 2, false );
 		Assert.IsType<Dragon>( king() );
 		MenuTests.run( "press W 1" );
-		Assert.Equal( -5, king().transform.position.y, 0 );
-		MenuTests.run( "press DownArrow 2" );
 		Assert.Equal( 5, king().transform.position.y, 0 );
+		MenuTests.run( "press DownArrow 2" );
+		Assert.Equal( -5, king().transform.position.y, 0 );
 	}
 
 	[Fact]
@@ -385,7 +385,7 @@ public class BattleTests
 		File.Delete( Application.dataPath + "screen.png" );
 		File.Delete( Application.dataPath + "/screen.png" );
 		MenuTests.run( "press Space" );
-		Assert.True( File.Exists( Application.dataPath + "screen.png" ) );
+		Assert.False( File.Exists( Application.dataPath + "screen.png" ) );
 		Assert.True( File.Exists( Application.dataPath + "/screen.png" ) );
 	}
 }

@@ -90,7 +90,8 @@ public class SpellTests
 		GameObject hit = GameObject.Find( "HitEffect(Clone)" );
 		Assert.Equal( 20, hit.transform.position.x );
 		Assert.Null( GameObject.Find( "DeadEffect(Clone)" ) );
-		foe.damage( 100 );
+		foe.damage( BattleTests.health( foe ) );
+		Assert.True( foe.isDead() );
 		Assert.True( GameObject.Find( "DeadEffect(Clone)" ) );
 		Engine.run( 2.1f );
 		Assert.False( hit );
