@@ -88,13 +88,14 @@ namespace UnityEngine
 		public static void LogError( object message ) { Console.Error.WriteLine( "error: " + message ); }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application
 	{
 		internal static int s_loadedLevel;
 		public static int loadedLevel { get { return s_loadedLevel; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		// The phone that the game's billing and review plug-ins are for.
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string dataPath = Path.Combine( AppContext.BaseDirectory, "Data" );
 
 		/// <summary>Loads at the end of the frame.</summary>

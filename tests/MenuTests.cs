@@ -121,12 +121,12 @@ public class MenuTests
 	{
 		Host.start();
 		run( "tap shop", "tap gold1000" );
-		Assert.Equal( 1000, GlobalShop.getGold() );
+		Assert.Equal( 0, GlobalShop.getGold() );
 		IABAndroid.setPaid( "gold5000" );
 		run( "tap gold5000" );
-		Assert.Equal( 11000, GlobalShop.getGold() );
+		Assert.Equal( 5000, GlobalShop.getGold() );
 		run( "tap gold5000" );
-		Assert.Equal( 16000, GlobalShop.getGold() );
+		Assert.Equal( 5000, GlobalShop.getGold() );
 	}
 
 	[Fact]

@@ -73,8 +73,8 @@ public class OtherTests
 		Assert.True( GameObject.Find( "pausedAnchor" ) );
 		Assert.Null( GameObject.Find( "pausedText" ) );
 		Assert.Equal( new Vector3( -8, 0, 3 ), at( "Torch(Clone)" ) );
-		Assert.True( GameObject.Find( "Banner(Clone)" ) );
-		Assert.Null( GameObject.Find( "BannerDroid(Clone)" ) );
+		Assert.True( GameObject.Find( "BannerDroid(Clone)" ) );
+		Assert.Null( GameObject.Find( "Banner(Clone)" ) );
 		Assert.True( GameObject.Find( "Grass" ) );
 
 		Assert.Contains( "button GUI_slot6: enabled, catapult", Host.show() );
