@@ -292,6 +292,14 @@ public static class BattleScene
 		s.effect.SetActiveRecursively( false );
 	}
 
+	/// <summary>A press of the button id hides group and shows other.</summary>
+	private static void toggle( GameObject group, string id, GameObject other )
+	{
+		ToggleGameobjectCBF t = group.AddComponent<ToggleGameobjectCBF>();
+		t.id = id;
+		t.newGameObject = other;
+	}
+
 	private static GameObject buildGUI( string name )
 	{
 		GameObject gui = new GameObject( name );
@@ -310,10 +318,6 @@ public static class BattleScene
 		Build.button( "left", gui, 0.08f, 0.1f ).repeat = true;
 		Build.button( "right", gui, 0.22f, 0.1f ).repeat = true;
 		Build.button( "attack", gui, 0.9f, 0.1f );
-		game.pauseButtonGO = Build.button( "pause", gui, 0.95f, 0.8f ).gameObject;
-		Build.button( "resume", gui, 0.83f, 0.8f );
-		Build.button( "retry", gui, 0.71f, 0.8f );
-		Build.button( "reset", gui, 0.59f, 0.8f );
 
 		GameObject cont = Build.obj( "continue", gui );
 		cont.AddComponent<QuitCBF>();
@@ -341,9 +345,18 @@ public static class BattleScene
 			}
 		}
 
+		// In play only pause shows; pause swaps it for the pause menu, and resume swaps back.
 		GameObject paused = Build.obj( "PausedGUI", gui );
-		paused.AddComponent<GUIPaused>().objectToEnable = Build.obj( "pausedAnchor", paused );
-		Build.text( "pausedText", paused, 0.5f, 0.5f, "Paused" );
+		GameObject playing = Build.obj( "playingGUI", paused );
+		GameObject menu = Build.obj( "pausedMenu", paused );
+		paused.AddComponent<GUIPaused>().objectToEnable = playing;
+		game.pauseButtonGO = Build.button( "pause", playing, 0.95f, 0.8f ).gameObject;
+		toggle( playing, "pause", menu );
+		Build.text( "pausedText", menu, 0.5f, 0.5f, "Paused" );
+		Build.button( "resume", menu, 0.83f, 0.8f );
+		Build.button( "retry", menu, 0.71f, 0.8f );
+		Build.button( "reset", menu, 0.59f, 0.8f );
+		toggle( menu, "resume", playing );
 
 		GameObject spells = Build.obj( "GlobalSpells", gui );
 		spells.AddComponent<GlobalSpells>();

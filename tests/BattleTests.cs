@@ -327,7 +327,11 @@ public class BattleTests
 	{
 		battle( 1, true );
 		Engine.run( 2 );
-		MenuTests.run( "tap pause" );
+		Assert.DoesNotContain( "button resume", Host.show() );
+		string shown = MenuTests.run( "tap pause" );
+		Assert.Contains( "text pausedText: Paused", shown );
+		Assert.Contains( "button retry", shown );
+		Assert.DoesNotContain( "button pause", shown );
 		GrayscaleEffect gray = Camera.main.GetComponent<GrayscaleEffect>();
 		Assert.True( gray.enabled );
 		Assert.Equal( 0, Time.timeScale );
@@ -336,7 +340,9 @@ public class BattleTests
 		MenuTests.run( "press A 1" );
 		Assert.Equal( x, foe.transform.position.x );
 		Assert.Equal( 0, king().transform.position.x );
-		MenuTests.run( "tap resume", "wait 1" );
+		shown = MenuTests.run( "tap resume", "wait 1" );
+		Assert.DoesNotContain( "Paused", shown );
+		Assert.Contains( "button pause", shown );
 		Assert.False( gray.enabled );
 		Assert.True( foe.transform.position.x < x );
 	}
@@ -346,10 +352,10 @@ public class BattleTests
 	{
 		battle( 1, true );
 		GameScript first = game();
-		MenuTests.run( "tap retry" );
+		MenuTests.run( "tap pause", "tap retry" );
 		Assert.Equal( 1, Application.loadedLevel );
 		Assert.True( first == null );
-		MenuTests.run( "tap reset" );
+		MenuTests.run( "tap pause", "tap reset" );
 		Assert.Equal( 0, Application.loadedLevel );
 
 		battle( 1, false );

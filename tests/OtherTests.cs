@@ -70,7 +70,7 @@ public class OtherTests
 	public void helpersPlaceHideSpawnRemoveAndLock()
 	{
 		BattleTests.battle( 1, false, () => PlayerPrefs.SetInt( "UNIT_SLOT0", 6 ) );
-		Assert.True( GameObject.Find( "pausedAnchor" ) );
+		Assert.True( GameObject.Find( "playingGUI" ) );
 		Assert.Null( GameObject.Find( "pausedText" ) );
 		Assert.Equal( new Vector3( -8, 0, 3 ), at( "Torch(Clone)" ) );
 		Assert.True( GameObject.Find( "BannerDroid(Clone)" ) );
