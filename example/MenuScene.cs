@@ -101,6 +101,9 @@ public static class MenuScene
 		for( int i = 0; i < 4; i++ ) {
 			SelectedUnitButton slot = Build.button<SelectedUnitButton>( "slot" + i, selectedGO, 0.2f + i * 0.2f, 0.4f );
 			slot.g0 = slot.guiTexture;
+			GameObject icon = Build.obj( "slot" + i + "Icon", slot.gameObject, 0.2f + i * 0.2f, 0.4f, 1 );
+			slot.iconGuiTexture = icon.AddComponent<GUITexture>();
+			slot.iconGuiTexture.texture = Build.texture( "slotFilled" );
 			selected.m_buttons[i] = slot;
 		}
 

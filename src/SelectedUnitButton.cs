@@ -23,6 +23,7 @@ public class SelectedUnitButton : TouchButton2
 	public override void Start()
 	{
 		m_selectedUnitButtons = (SelectedUnitButtons)FindObjectOfType( typeof(SelectedUnitButtons) );
+		enableGUITexture( isFilled() );
 		
 		base.Start();
 	}

@@ -92,16 +92,19 @@ public class MenuTests
 		GlobalShop.setLevel( GlobalShop.Constants.MAX_LEVEL, 12 );
 		string shown = run( "load 0", "tap start", "tap level1" );
 		Assert.Contains( "button slot3: enabled, healer", shown );
+		Assert.Contains( "picture slot1Icon", shown );
 		Assert.Contains( "button wizard: disabled", shown );
 
 		shown = run( "tap slot1" );
 		Assert.Equal( -1, PlayerPrefs.GetInt( "UNIT_SLOT1" ) );
+		Assert.DoesNotContain( "slot1Icon", shown );
 		Assert.Contains( "button wizard: enabled", shown );
 		Assert.Contains( "button archer: enabled", shown );
 
 		shown = run( "tap wizard" );
 		Assert.Equal( 5, PlayerPrefs.GetInt( "UNIT_SLOT1" ) );
 		Assert.Contains( "button slot1: enabled, wizard", shown );
+		Assert.Contains( "picture slot1Icon", shown );
 		Assert.Contains( "button catapult: disabled", shown );
 
 		shown = run( "load 0", "tap start", "tap level1" );
@@ -111,6 +114,7 @@ public class MenuTests
 		GlobalShop.setLevel( GlobalShop.Constants.MAX_LEVEL, 0 );
 		shown = run( "load 0", "tap start", "tap level1" );
 		Assert.Contains( "button archer: disabled", shown );
+		Assert.DoesNotContain( "slot1Icon", shown );
 		Assert.Contains( "button level1", run( "tap back" ) );
 		run( "tap level1", "tap startX" );
 		Assert.Equal( 1, Application.loadedLevel );
