@@ -273,7 +273,7 @@ public static class BattleScene
 		}
 		if( level == 2 ) {
 			first.waveList = new SpawnerWave[] { wave( "WaveA", first.gameObject, 3, 2, 3 ) };
-			second.waveList = new SpawnerWave[] { wave( "WaveB", second.gameObject, 3, 4, 2, 0 ) };
+			second.waveList = new SpawnerWave[] { wave( "WaveB", second.gameObject, 3, 5, 6, 4, 2 ) };
 		} else {
 			first.waveList = new SpawnerWave[] { wave( "WaveA", first.gameObject, 4, 0, 1 ) };
 			second.waveList = new SpawnerWave[] { wave( "WaveB", second.gameObject, 4, 0, 2, 1 ) };

@@ -274,6 +274,23 @@ public class BattleTests
 		target.moveSpeed = 0;
 		for( int i = 0; i < 300 && health( target ) == 10; i++ ) { Engine.step(); }
 		Assert.Equal( 8, health( target ), 1 );
+
+		// Level 2's second round brings a wizard and a catapult, which hurt the king from afar.
+		battle( 2, true );
+		playUntil( "Waves ahead: 1" );
+		Assert.Equal( 31, health( king() ) );
+		for( int i = 0; i < 30; i++ )
+		{
+			Engine.run( 1 );
+			foreach( EnemyTag tag in (EnemyTag[])Object.FindObjectsOfType( typeof( EnemyTag ) ) )
+			{
+				if( !tag.GetComponent<Launcher>() ) { tag.GetComponent<BaseUnit>().damage( 1000 ); }
+			}
+		}
+		string shown = Host.show();
+		Assert.Contains( "unit Wizard(Clone)_bad", shown );
+		Assert.Contains( "unit Catapult(Clone)_bad", shown );
+		Assert.True( health( king() ) < 31 );
 	}
 
 	[Fact]
