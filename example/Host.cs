@@ -124,7 +124,7 @@ public static class Host
 			sb.AppendLine( "gui " + control.kind.ToLower() + ": " + control.text );
 		}
 		foreach( BaseUnit unit in (BaseUnit[])UnityEngine.Object.FindObjectsOfType( typeof( BaseUnit ) ) ) {
-			sb.AppendLine( "unit " + unit.name + ": x " + unit.transform.position.x.ToString( "0.0", CultureInfo.InvariantCulture ) + ", health " + unit.getHealthAsString( "0" ) + ", " + unit.m_state + ( unit.isDead() ? ", dead" : string.Empty ) );
+			sb.AppendLine( "unit " + unit.name + ": x " + unit.transform.position.x.ToString( "0.0", CultureInfo.InvariantCulture ) + ", y " + unit.transform.position.y.ToString( "0.0", CultureInfo.InvariantCulture ) + ", health " + unit.getHealthAsString( "0" ) + ", " + unit.m_state + ( unit.isDead() ? ", dead" : string.Empty ) );
 		}
 		foreach( AudioSource source in (AudioSource[])UnityEngine.Object.FindObjectsOfType( typeof( AudioSource ) ) ) {
 			if( source.isPlaying ) {
