@@ -256,7 +256,6 @@ public static class BattleScene
 	{
 		GameObject master = Build.obj( "MasterSpawner", null );
 		SpawnBase spawnBase = master.AddComponent<SpawnBase>();
-		spawnBase.enemyLayer = ENEMY_LAYER;
 		SpawnerRound2 round = new GameObject( "SpawnerRound" ).AddComponent<SpawnerRound2>();
 		round.cooldownTime = 1.5f;
 		Engine.prefab( round.gameObject );

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object { public Texture() { } public Texture( string name ) { this.name = name; } }
+	public class Texture : Object { public Texture( string name ) { this.name = name; } }
 	public class Shader : Object { }
 	public class TextAsset : Object { public string text; public TextAsset( string text ) { this.text = text; } }
 	public class AnimationClip : Object { public AnimationClip( string name ) { this.name = name; } }
@@ -17,10 +17,9 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
 		public Vector2 mainTextureOffset;
 		public Material( string name ) { this.name = name; }
-		public Material( Material source ) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; }
+		public Material( Material source ) { name = source.name; mainTextureOffset = source.mainTextureOffset; }
 		public void SetTextureOffset( string propertyName, Vector2 offset ) { mainTextureOffset = offset; }
 	}
 
@@ -55,7 +54,6 @@ namespace UnityEngine
 	{
 		public Material sharedMaterial;
 		private Material m_instance;
-		public bool enabled = true;
 		/// <summary>The renderer's own copy, named "&lt;name&gt; (Instance)".</summary>
 		public Material material
 		{
@@ -82,7 +80,6 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public AnimationClip clip;
 		public float speed = 1;
 	}
 
@@ -93,12 +90,12 @@ namespace UnityEngine
 
 		internal override void copied()
 		{
-			m_states = m_states.ConvertAll( s => new AnimationState { name = s.name, clip = s.clip, speed = s.speed } );
+			m_states = m_states.ConvertAll( s => new AnimationState { name = s.name, speed = s.speed } );
 		}
 
 		public void AddClip( AnimationClip clip, string newName )
 		{
-			m_states.Add( new AnimationState { name = newName, clip = clip } );
+			m_states.Add( new AnimationState { name = newName } );
 		}
 		public AnimationState this[string name] { get { return m_states.Find( s => s.name == name ); } }
 		public void CrossFade( string animation ) { CrossFade( animation, 0.3f ); }
@@ -126,8 +123,7 @@ namespace UnityEngine
 		}
 		public void Stop() { m_playing = false; }
 		public void Pause() { m_playing = false; }
-		public void PlayOneShot( AudioClip clip ) { PlayOneShot( clip, 1 ); }
-		public void PlayOneShot( AudioClip clip, float volumeScale )
+		public void PlayOneShot( AudioClip clip )
 		{
 			lastOneShot = clip;
 			Debug.Log( "audio: " + name + " plays " + clip );
@@ -142,13 +138,12 @@ namespace UnityEngine
 		public bool detectCollisions = true;
 	}
 
-	public class Collider : Component { public bool enabled = true; }
+	public class Collider : Component { }
 	public class SphereCollider : Collider { public float radius = 0.5f; }
 
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	/// <summary>Velocity moves a body each frame; spheres that touch get OnCollisionEnter once per contact.</summary>
@@ -157,11 +152,7 @@ namespace UnityEngine
 		private static readonly HashSet<long> s_ignored = new HashSet<long>();
 		private static readonly HashSet<string> s_contacts = new HashSet<string>();
 
-		public static void IgnoreLayerCollision( int layer1, int layer2 ) { IgnoreLayerCollision( layer1, layer2, true ); }
-		public static void IgnoreLayerCollision( int layer1, int layer2, bool ignore )
-		{
-			if( ignore ) { s_ignored.Add( pair( layer1, layer2 ) ); } else { s_ignored.Remove( pair( layer1, layer2 ) ); }
-		}
+		public static void IgnoreLayerCollision( int layer1, int layer2 ) { s_ignored.Add( pair( layer1, layer2 ) ); }
 
 		private static long pair( int a, int b ) { return System.Math.Min( a, b ) * 64L + System.Math.Max( a, b ); }
 		private static bool ignored( int a, int b ) { return s_ignored.Contains( pair( a, b ) ); }
@@ -187,7 +178,7 @@ namespace UnityEngine
 
 		private static void touch( SphereCollider a, SphereCollider b )
 		{
-			if( !a || !b || !a.enabled || !b.enabled || ignored( a.gameObject.layer, b.gameObject.layer ) ) { return; }
+			if( !a || !b || ignored( a.gameObject.layer, b.gameObject.layer ) ) { return; }
 			if( !moving( a ) && !moving( b ) ) { return; }
 			string key = a.GetHashCode() + ":" + b.GetHashCode();
 			float reach = a.radius + b.radius;

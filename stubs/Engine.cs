@@ -23,8 +23,6 @@ namespace UnityEngine
 			return ReferenceEquals( a, b );
 		}
 		public static bool operator !=( Object a, Object b ) { return !( a == b ); }
-		public override bool Equals( object o ) { return ReferenceEquals( this, o ); }
-		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
 		public static void Destroy( Object obj ) { Destroy( obj, 0 ); }
@@ -66,7 +64,6 @@ namespace UnityEngine
 		public int layer;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this( "New Game Object" ) { }
 		public GameObject( string name )
 		{
 			this.name = name;
@@ -178,14 +175,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent( Type type ) { return m_gameObject.GetComponent( type ); }
-		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage( string methodName ) { m_gameObject.SendMessage( methodName ); }
-		public void SendMessage( string methodName, object value ) { m_gameObject.SendMessage( methodName, value ); }
-		public void SendMessageUpwards( string methodName ) { m_gameObject.SendMessageUpwards( methodName ); }
-		public void SendMessageUpwards( string methodName, object value ) { m_gameObject.SendMessageUpwards( methodName, value ); }
 
 		/// <summary>Called on an Instantiate copy once its fields are copied.</summary>
 		internal virtual void copied() { }
@@ -215,7 +204,7 @@ namespace UnityEngine
 		public static void print( object message ) { Debug.Log( message ); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		private Vector3 m_localPosition;
 		private Quaternion m_localRotation = Quaternion.identity;
@@ -260,7 +249,6 @@ namespace UnityEngine
 		public int childCount { get { return m_children.Count; } }
 		public int GetChildCount() { return m_children.Count; }
 		public Transform GetChild( int index ) { return m_children[index]; }
-		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		public void LookAt( Vector3 worldPosition )
 		{
@@ -568,7 +556,7 @@ namespace UnityEngine
 		{
 			if( !obj ) { return; }
 			Component c = obj as Component;
-			if( c != null && t <= 0 )
+			if( c != null )
 			{
 				if( c.gameObject.active ) { disabled( c ); }
 				c.m_destroyed = true;
@@ -584,8 +572,7 @@ namespace UnityEngine
 			{
 				if( d.Value > Time.time ) { continue; }
 				m_destroys.Remove( d );
-				GameObject go = d.Key as GameObject;
-				if( go != null ) { kill( go ); } else { destroy( d.Key, 0 ); }
+				kill( (GameObject)d.Key );
 			}
 		}
 
@@ -609,8 +596,7 @@ namespace UnityEngine
 		/// </summary>
 		internal static Object instantiate( Object original, Vector3 position, Quaternion rotation )
 		{
-			GameObject source = original as GameObject;
-			if( source == null ) { source = ( (Component)original ).gameObject; }
+			GameObject source = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = copyTree( source, null, map );
 			copy.name = source.name + "(Clone)";
@@ -622,7 +608,7 @@ namespace UnityEngine
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			wakeTree( copy );
-			return original is GameObject ? (Object)copy : (Object)map[original];
+			return copy;
 		}
 
 		private static void wakeTree( GameObject go )

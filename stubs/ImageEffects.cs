@@ -8,8 +8,4 @@ public class GrayscaleEffect : MonoBehaviour
 	public Shader shader;
 }
 
-public class SepiaToneEffect : MonoBehaviour
-{
-	public Texture textureRamp;
-	public Shader shader;
-}
+public class SepiaToneEffect : MonoBehaviour { }

@@ -9,15 +9,12 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2( float x, float y ) { this.x = x; this.y = y; }
 		public static implicit operator Vector2( Vector3 v ) { return new Vector2( v.x, v.y ); }
-		public static implicit operator Vector3( Vector2 v ) { return new Vector3( v.x, v.y, 0 ); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 		public Vector3( float x, float y, float z ) { this.x = x; this.y = y; this.z = z; }
-		public Vector3( float x, float y ) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero { get { return new Vector3( 0, 0, 0 ); } }
 		public static Vector3 up { get { return new Vector3( 0, 1, 0 ); } }
@@ -37,9 +34,7 @@ namespace UnityEngine
 
 		public static Vector3 operator +( Vector3 a, Vector3 b ) { return new Vector3( a.x + b.x, a.y + b.y, a.z + b.z ); }
 		public static Vector3 operator -( Vector3 a, Vector3 b ) { return new Vector3( a.x - b.x, a.y - b.y, a.z - b.z ); }
-		public static Vector3 operator -( Vector3 a ) { return new Vector3( -a.x, -a.y, -a.z ); }
 		public static Vector3 operator *( Vector3 a, float d ) { return new Vector3( a.x * d, a.y * d, a.z * d ); }
-		public static Vector3 operator *( float d, Vector3 a ) { return a * d; }
 		public static Vector3 operator /( Vector3 a, float d ) { return new Vector3( a.x / d, a.y / d, a.z / d ); }
 		public static bool operator ==( Vector3 a, Vector3 b ) { return ( a - b ).sqrMagnitude < 1e-10f; }
 		public static bool operator !=( Vector3 a, Vector3 b ) { return !( a == b ); }
@@ -51,7 +46,6 @@ namespace UnityEngine
 			return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x );
 		}
 		public static Vector3 Lerp( Vector3 a, Vector3 b, float t ) { return a + ( b - a ) * t; }
-		public override string ToString() { return "(" + x.ToString( "0.0" ) + ", " + y.ToString( "0.0" ) + ", " + z.ToString( "0.0" ) + ")"; }
 	}
 
 	public struct Quaternion
@@ -179,7 +173,6 @@ namespace UnityEngine
 		{
 			return new Color( a.r + ( b.r - a.r ) * t, a.g + ( b.g - a.g ) * t, a.b + ( b.b - a.b ) * t, a.a + ( b.a - a.a ) * t );
 		}
-		public override string ToString() { return "RGBA(" + r.ToString( "0.00" ) + ", " + g.ToString( "0.00" ) + ", " + b.ToString( "0.00" ) + ", " + a.ToString( "0.00" ) + ")"; }
 	}
 
 	public struct Rect
@@ -190,10 +183,7 @@ namespace UnityEngine
 		public bool Contains( Vector3 p ) { return Contains( (Vector2)p ); }
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-	}
+	public struct LayerMask { }
 
 	public static class Mathf
 	{
@@ -212,12 +202,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The engine's seedable generator: an int range leaves out its upper bound, a float range keeps it.</summary>
+	/// <summary>The engine's seedable generator: an int range leaves out its upper bound.</summary>
 	public static class Random
 	{
 		private static System.Random s_random = new System.Random( 1 );
 		public static int seed { set { s_random = new System.Random( value ); } }
 		public static int Range( int min, int max ) { return max <= min ? min : s_random.Next( min, max ); }
-		public static float Range( float min, float max ) { return min + ( max - min ) * ( s_random.Next( 0, 16777217 ) / 16777216f ); }
 	}
 }

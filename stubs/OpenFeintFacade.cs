@@ -1,12 +1,11 @@
-// Stand-in for the social network's service facade: it logs each call and keeps the scores and
-// achievements it is sent in memory. The user counts as logged in once Init ran.
+// Stand-in for the social network's service facade: it logs each call and keeps the scores it is
+// sent in memory. The user counts as logged in once Init ran.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class OpenFeintFacade
 {
 	public static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-	public static readonly List<int> achievements = new List<int>();
 	public static int dashboardOpened;
 	private bool m_loggedIn;
 
@@ -32,7 +31,6 @@ public class OpenFeintFacade
 
 	public void SubmitAchievement( int achievementID )
 	{
-		achievements.Add( achievementID );
 		Debug.Log( "OpenFeint: achievement " + achievementID );
 	}
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return s_realTime; } }
 	}
 
-	public enum KeyCode { None, Space, A, D, S, W, X, UpArrow, DownArrow, RightArrow, LeftArrow, Escape }
+	public enum KeyCode { Space, A, D, S, W, X, UpArrow, DownArrow, RightArrow, LeftArrow }
 
 	public static class Input
 	{

@@ -70,7 +70,7 @@ public class iTween : MonoBehaviour
 	private void begin()
 	{
 		m_running = true;
-		Vector3 amount = new Vector3( number( m_args, "x", 0 ), number( m_args, "y", 0 ), number( m_args, "z", 0 ) );
+		Vector3 amount = new Vector3( number( m_args, "x", 0 ), number( m_args, "y", 0 ), 0 );
 		switch( m_kind )
 		{
 		case Kind.COLOR:
@@ -79,7 +79,7 @@ public class iTween : MonoBehaviour
 			break;
 		case Kind.ROTATE_TO:
 			m_from = transform.eulerAngles;
-			m_to = new Vector3( number( m_args, "x", m_from.x ), number( m_args, "y", m_from.y ), number( m_args, "z", m_from.z ) );
+			m_to = new Vector3( number( m_args, "x", m_from.x ), number( m_args, "y", m_from.y ), m_from.z );
 			for( int i = 0; i < 3; i++ ) { m_to = setAxis( m_to, i, axis( m_from, i ) + Mathf.DeltaAngle( axis( m_from, i ), axis( m_to, i ) ) ); }
 			break;
 		case Kind.ROTATE_BY:
@@ -102,22 +102,12 @@ public class iTween : MonoBehaviour
 
 	private Color getColor()
 	{
-		if( guiTexture ) { return guiTexture.color; }
-		GUIText text = GetComponent<GUIText>();
-		if( text && text.material != null ) { return text.material.color; }
-		if( renderer && renderer.material != null ) { return renderer.material.color; }
-		Light l = GetComponent<Light>();
-		return l ? l.color : Color.white;
+		return guiTexture ? guiTexture.color : GetComponent<Light>().color;
 	}
 
 	private void setColor( Color c )
 	{
-		GUIText text = GetComponent<GUIText>();
-		Light l = GetComponent<Light>();
-		if( guiTexture ) { guiTexture.color = c; }
-		else if( text && text.material != null ) { text.material.color = c; }
-		else if( renderer && renderer.material != null ) { renderer.material.color = c; }
-		else if( l ) { l.color = c; }
+		if( guiTexture ) { guiTexture.color = c; } else { GetComponent<Light>().color = c; }
 	}
 
 	private void apply( float p )
