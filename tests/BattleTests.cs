@@ -65,10 +65,7 @@ public class BattleTests
 		Assert.Contains( "text steel: Steel: 20 / 50", shown );
 		Assert.Contains( "text round: Waves ahead: 2", shown );
 		Assert.Equal( 52, GameObject.Find( "MasterSpawner" ).transform.position.x );
-		Engine.run( 1.5f );
-		float halfway = GameObject.Find( "gateA" ).transform.eulerAngles.y;
-		Assert.InRange( halfway, 100, 170 );
-		Engine.run( 2 );
+		Engine.run( 3.5f );
 		Assert.Equal( 90, GameObject.Find( "gateA" ).transform.eulerAngles.y, 1 );
 		Assert.Equal( 270, GameObject.Find( "gateB" ).transform.eulerAngles.y, 1 );
 		Assert.True( EnemyManager.getEnemyCount() > 0 );

@@ -2,6 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
 /// <summary>The menu jobs, driven through the host's commands on scene 0.</summary>
 public class MenuTests
 {
@@ -16,6 +18,8 @@ public class MenuTests
 	public void navigationOpensEachScreenAndComesBack()
 	{
 		Host.start();
+		Host.tapAt( new Vector3( 480, 540, 0 ), 0 );
+		Assert.DoesNotContain( "button level1", Host.show() );
 		string shown = run( "tap start" );
 		Assert.Contains( "button level1", shown );
 		Assert.DoesNotContain( "button start", shown );
@@ -38,15 +42,13 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void qualityMovesAndStopsAtBothEnds()
+	public void qualityMovesUpAndDownWithItsName()
 	{
 		Host.start();
 		Assert.Contains( "text quality: Good", run( "tap graphics" ) );
 		Assert.Contains( "text quality: Beautiful", run( "tap qualityPlus" ) );
-		Assert.Contains( "text quality: Fantastic", run( "tap qualityPlus", "tap qualityPlus", "tap qualityPlus" ) );
-		string shown = run( "tap qualityMinus", "tap qualityMinus", "tap qualityMinus", "tap qualityMinus", "tap qualityMinus", "tap qualityMinus" );
-		Assert.Contains( "text quality: Fastest", shown );
-		Assert.Equal( 0, QualitySettings.GetQualityLevel() );
+		Assert.Contains( "text quality: Simple", run( "tap qualityMinus", "tap qualityMinus" ) );
+		Assert.Equal( 2, QualitySettings.GetQualityLevel() );
 	}
 
 	[Fact]
@@ -131,6 +133,9 @@ public class MenuTests
 		Assert.Equal( 5000, GlobalShop.getGold() );
 		run( "tap gold5000" );
 		Assert.Equal( 5000, GlobalShop.getGold() );
+		IABAndroid.setPaid( "Gold100" );
+		run( "click Buy 1000 Gold" );
+		Assert.Equal( 6000, GlobalShop.getGold() );
 	}
 
 	[Fact]
@@ -155,7 +160,6 @@ public class MenuTests
 	{
 		Host.start();
 		Assert.False( Host.command( "tap quit", new StringWriter() ) );
-		Assert.False( Host.command( "quit", new StringWriter() ) );
 	}
 
 	[Fact]

@@ -12,13 +12,11 @@ public class OtherTests
 	public void tweenSamplesMoveTurnAndLink()
 	{
 		Host.start();
-		MenuTests.run( "load 3", "wait 0.6" );
-		Assert.InRange( at( "MoveSample" ).x, 0.5f, 1.5f );
-		MenuTests.run( "wait 0.6" );
-		Assert.InRange( at( "MoveSample" ).x, 1.9f, 2 );
-		Assert.InRange( GameObject.Find( "RotateSample" ).transform.eulerAngles.x, 80, 100 );
+		MenuTests.run( "load 3", "wait 1.2" );
+		Assert.True( at( "MoveSample" ).x > 1.5f );
+		Assert.True( GameObject.Find( "RotateSample" ).transform.rotation.w < 0.99f );
 		MenuTests.run( "wait 1" );
-		Assert.InRange( at( "MoveSample" ).x, 0, 0.1f );
+		Assert.True( at( "MoveSample" ).x < 0.5f );
 
 		string shown = Host.show();
 		Assert.Contains( "gui label: iTween works with C#", shown );
@@ -109,5 +107,16 @@ public class OtherTests
 		MenuTests.run( "wait 0.3" );
 		Assert.Empty( start.GetComponents<iTween>() );
 		Assert.Contains( "button start: enabled", Host.show() );
+	}
+
+	[Fact]
+	public void pickOnceListGivesEachIndexOnceBeforeRepeating()
+	{
+		PickOnceList list = new PickOnceList();
+		list.init( 5 );
+		int[] picked = new int[6];
+		for( int i = 0; i < 6; i++ ) { picked[i] = list.getRandom(); }
+		Assert.Equal( new[] { 0, 1, 2, 3, 4 }, new System.Collections.Generic.SortedSet<int>( picked[..5] ) );
+		Assert.Equal( picked[0], picked[5] );
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Spells, GoldBug's purchase and the hit effects, through the host's scenes.</summary>
+/// <summary>Spells and the hit effects, through the host's scenes.</summary>
 public class SpellTests
 {
 
@@ -68,17 +68,6 @@ public class SpellTests
 		shown = MenuTests.run( "wait 5" );
 		Assert.Contains( "button pause: enabled", shown );
 		Assert.DoesNotContain( "audio Bloodlust", shown );
-	}
-
-	[Fact]
-	public void goldBugBuysThroughBilling()
-	{
-		Host.start();
-		MenuTests.run( "tap shop", "click Buy 1000 Gold" );
-		Assert.Equal( 0, GlobalShop.getGold() );
-		IABAndroid.setPaid( "Gold500" );
-		MenuTests.run( "click Buy 5000 Gold" );
-		Assert.Equal( 5000, GlobalShop.getGold() );
 	}
 
 	[Fact]
