@@ -79,7 +79,6 @@ public static class BattleScene
 	private static void buildScenery( GameObject cam )
 	{
 		Mover sky = Build.obj( "SkyPlanes", cam, 20, 15, 10 ).AddComponent<Mover>();
-		sky.moveSpeed = -5;
 		sky.startPosX = 60;
 		sky.endPosX = -30;
 		GameObject fog = Build.obj( "Fog", null, 20, 1, 5 );

@@ -12,7 +12,7 @@ public class Mover : MonoBehaviour
 
     private void Update()
     {
-        base.transform.position += new Vector3(this.moveSpeed * Time.deltaTime, 0f, 0f);
+        base.transform.position += new Vector3(-this.moveSpeed * Time.deltaTime, 0f, 0f);
         if (base.transform.position.x < this.endPosX)
         {
             Vector3 position = base.transform.position;
