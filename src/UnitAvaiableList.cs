@@ -43,7 +43,7 @@ public class UnitAvaiableList : MonoBehaviour {
     for( int slot = 0; slot < 4; ++slot ) {
       int unit = PlayerPrefs.GetInt( "UNIT_SLOT" + slot.ToString(), -1 );
       if( -1 != unit && !used[unit] ) {
-        GameObject go = m_unitButtons[unit].gameObject;
+        GameObject go = m_unitButtons[unit] ? m_unitButtons[unit].gameObject : null;
         if( go ) {
           used[unit] = true;
           // Slot 2 with xOffset 120 and screen scalar 1 shifts by 240 pixels.

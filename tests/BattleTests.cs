@@ -172,6 +172,16 @@ public class BattleTests
 		k.minusMana( 100 );
 		MenuTests.run( "wait 3", "tap GUI_slot0" );
 		Assert.Single( Object.FindObjectsOfType( typeof( Solider ) ) );
+
+		// A saved unit whose button is not found is skipped; the next saved slot still shows.
+		Host.start();
+		PlayerPrefs.SetInt( "UNIT_SLOT0", 6 );
+		PlayerPrefs.SetInt( "UNIT_SLOT1", 1 );
+		Engine.load( 1 );
+		GUICreator creator = (GUICreator)Object.FindObjectOfType( typeof( GUICreator ) );
+		creator.gui960x640.GetComponentsInChildren<SpellButton>()[6].name = "GUI_spare";
+		Engine.step();
+		Assert.Contains( "button GUI_slot1: enabled, archer", Host.show() );
 	}
 
 	[Fact]
