@@ -18,7 +18,7 @@ public class GraphicsMenu : MonoBehaviour
         {
             int qualityLevel = QualitySettings.GetQualityLevel();
             string text = QualitySettings.names[qualityLevel];
-            this.qualityGT.text = text;
+            this.qualityGT.text = this.qualityPrefix + text;
         }
     }
 

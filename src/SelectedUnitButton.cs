@@ -67,6 +67,7 @@ public class SelectedUnitButton : TouchButton2
 		if( m_selectedButton )
 		{
 			m_selectedButton.clear();
+			m_selectedButton = null;
 		}
 		PlayerPrefs.SetInt( "UNIT_SLOT"+slotNom, -1 );
 		m_selectedUnitButtons.empty();

@@ -41,7 +41,7 @@ public class Weapon : MonoBehaviour {
     public string getDPS() {
         float dps = getDamage() * getNomBullets();
         // E.g. 3 bullets, cooldown 0.1, reload 1: 0.1*2+1 = 1.2 seconds per burst.
-        float duration = (getCooldownTime() * (getNomBullets() - 1)) + reloadTime;
+        float duration = (getCooldownTime() * (getNomBullets() - 1)) + getReloadTime();
 
         return dps.ToString() + " every " + duration.ToString();
     }

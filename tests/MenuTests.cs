@@ -45,9 +45,9 @@ public class MenuTests
 	public void qualityMovesUpAndDownWithItsName()
 	{
 		Host.start();
-		Assert.Contains( "text quality: Good", run( "tap graphics" ) );
-		Assert.Contains( "text quality: Beautiful", run( "tap qualityPlus" ) );
-		Assert.Contains( "text quality: Simple", run( "tap qualityMinus", "tap qualityMinus" ) );
+		Assert.Contains( "text quality: Quality: Good", run( "tap graphics" ) );
+		Assert.Contains( "text quality: Quality: Beautiful", run( "tap qualityPlus" ) );
+		Assert.Contains( "text quality: Quality: Simple", run( "tap qualityMinus", "tap qualityMinus" ) );
 		Assert.Equal( 2, QualitySettings.GetQualityLevel() );
 	}
 
