@@ -39,8 +39,8 @@ public class OtherTests
 		Assert.Equal( 0, at( "SkyPlanes" ).x, 0 );
 		Assert.Equal( 0.2f, GameObject.Find( "Fog" ).GetComponent<Renderer>().material.mainTextureOffset.x, 2 );
 		Assert.NotEqual( mill.w, GameObject.Find( "Windmill" ).transform.rotation.w );
-		MenuTests.run( "wait 3.1" );
-		Assert.InRange( at( "SkyPlanes" ).x, 58, 60 );
+		MenuTests.run( "wait 3" );
+		Assert.InRange( at( "SkyPlanes" ).x, 59, 60 );
 	}
 
 	[Fact]
