@@ -45,7 +45,7 @@ public class BlinkScript : MonoBehaviour
         if (this.m_on)
         {
             this.m_blunk = true;
-            iTween.ColorTo(base.gameObject, iTween.Hash(new object[] { "name", this.m_name, "color", this.activeColor, "time", this.blinkTime, "oncomplete", "blinkComplete", "oncompletetarget", base.gameObject }));
+            iTween.ColorTo(base.gameObject, iTween.Hash("name", this.m_name, "color", this.activeColor, "time", this.blinkTime, "oncomplete", "blinkComplete", "oncompletetarget", base.gameObject));
         }
     }
 
@@ -54,7 +54,7 @@ public class BlinkScript : MonoBehaviour
         if (this.m_on)
         {
             this.m_blunk = true;
-            iTween.ColorTo(base.gameObject, iTween.Hash(new object[] { "name", this.m_name, "color", this.regularColor, "time", this.blinkTime, "oncomplete", "blinkStart", "oncompletetarget", base.gameObject }));
+            iTween.ColorTo(base.gameObject, iTween.Hash("name", this.m_name, "color", this.regularColor, "time", this.blinkTime, "oncomplete", "blinkStart", "oncompletetarget", base.gameObject));
         }
     }
 }

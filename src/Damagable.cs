@@ -75,20 +75,16 @@ public class Damagable : MonoBehaviour
 
     private void _damage(float dmAmnt, DamageType dt)
     {
-        float num = 1f;
         if (!this.m_invincible)
         {
-            if (num > 0f)
+            this.m_hitPoints -= dmAmnt;
+            if ((this.m_hitPoints <= 0) && (!this.removedUnit()))
             {
-                this.m_hitPoints -= dmAmnt * num;
-                if ((this.m_hitPoints <= 0) && (!this.removedUnit()))
-                {
-                    this.removeUnit();
-                }
-                else if (base.gameObject && base.gameObject.active)
-                {
-                    base.gameObject.SendMessageUpwards("damageUnitCBF");
-                }
+                this.removeUnit();
+            }
+            else if (base.gameObject && base.gameObject.active)
+            {
+                base.gameObject.SendMessageUpwards("damageUnitCBF");
             }
         }
     }

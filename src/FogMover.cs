@@ -8,8 +8,7 @@ public class FogMover : MonoBehaviour
     
     private void Update()
     {
-        float num = (this.m_offset + (Time.deltaTime * this.runMoveSpeed)) % 1f;
-        this.m_offset = num;
+        this.m_offset = (this.m_offset + (Time.deltaTime * this.runMoveSpeed)) % 1f;
         base.renderer.material.SetTextureOffset("_MainTex", new Vector2(this.m_offset, 0f));
     }
 }

@@ -387,8 +387,7 @@ public class SpellButton : TouchButton2
 	}
 	private GlobalSpells.SpellType getSpellType()
 	{
-		GlobalSpells.SpellType bloodLust = GlobalSpells.SpellType.BLOOD_LUST;
-		return bloodLust;
+		return GlobalSpells.SpellType.BLOOD_LUST;
 	}
 	private float getCooldownTime()
 	{

@@ -7,8 +7,7 @@ public static class GameManager
 
     public static float getDistance()
     {
-        float num = 0f;        
-        return num;
+        return 0f;
     }
     
 

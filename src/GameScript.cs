@@ -264,7 +264,6 @@ public class GameScript : MonoBehaviour {
 
     int score = gold * 10;
     GlobalShop.addScore( score );
-    long globScore = GlobalShop.getScore();
 
     OpenFeintTest.getInstance().submitScore( "SCORE", GlobalShop.getScore() );
     Debug.Log ("Submit Score" + GlobalShop.getScore());

@@ -13,8 +13,8 @@ public class GuiRectHelper : MonoBehaviour {
     for( int ii = 0; ii < t.childCount; ++ii ) {
       Transform child = t.GetChild( ii );
 			
-      GUITexture gt = child.GetComponent<GUITexture>() as GUITexture;
-      GUIRect gr    = child.GetComponent<GUIRect>() as GUIRect;
+      GUITexture gt = child.GetComponent<GUITexture>();
+      GUIRect gr    = child.GetComponent<GUIRect>();
 			
       if( child && gt && gr == null ) {
         child.gameObject.AddComponent<GUIRect>();

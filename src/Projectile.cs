@@ -141,7 +141,7 @@ public class Projectile : MonoBehaviour {
 		
 		// Arc distance uses the target transform, while direction uses targetPos, which may
 		// include spread.
-		Vector3 p0 = target.position;;
+		Vector3 p0 = target.position;
 		m_initalDitance = (p0 - m_currentPos0).magnitude;
 		
 		m_hit = false;
