@@ -144,18 +144,18 @@ public class Damagable : MonoBehaviour
 
     public  string getHealthAsString(string format)
     {
-        int num = (int) this.m_hitPoints;
-        int num2 = (int) this.hitPoints;
-        num = Mathf.Clamp(num, 0, num2);
-        return (num.ToString(format) + " / " + num2.ToString(format));
+        int health = (int) this.m_hitPoints;
+        int maxHealth = (int) this.hitPoints;
+        health = Mathf.Clamp(health, 0, maxHealth);
+        return (health.ToString(format) + " / " + maxHealth.ToString(format));
     }
 
     public  string getManaAsString()
     {
-        int num = (int) this.m_mana;
-        int num2 = (int) this.mana;
-        num = Mathf.Clamp(num, 0, num2);
-        return (num.ToString() + " / " + num2.ToString());
+        int currentMana = (int) this.m_mana;
+        int maxMana = (int) this.mana;
+        currentMana = Mathf.Clamp(currentMana, 0, maxMana);
+        return (currentMana.ToString() + " / " + maxMana.ToString());
     }
 
     public void addManaRegenRate(float val)

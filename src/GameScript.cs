@@ -246,10 +246,10 @@ public class GameScript : MonoBehaviour {
         m_castle.removeGuardian();
       }
 			
-      int loadedLevel = GlobalShop.getCurrentLevel( GlobalShop.Constants.MAX_LEVEL );
+      int maxLevel = GlobalShop.getCurrentLevel( GlobalShop.Constants.MAX_LEVEL );
       int gameLevel = Application.loadedLevel;
       // Level progress only rises; replaying an earlier level never lowers it.
-      if( gameLevel > loadedLevel ) {
+      if( gameLevel > maxLevel ) {
         GlobalShop.setLevel( GlobalShop.Constants.MAX_LEVEL, gameLevel );
       }
 

@@ -52,23 +52,23 @@ public class ProjectileWeapon : Weapon
 
         for (int i = 0; i < projectilesPerShot; i++)
         {
-            GameObject projectile1 = (GameObject)Instantiate(projectileObject, transform.position, Quaternion.identity);
-            if (projectile1)
+            GameObject projectileGO = (GameObject)Instantiate(projectileObject, transform.position, Quaternion.identity);
+            if (projectileGO)
             {
                 // Projectile and its children take the weapon's layer so collision filtering
                 // matches the shooter.
-                projectile1.layer = gameObject.layer;
-                for (int j = 0; j < projectile1.transform.GetChildCount(); j++)
+                projectileGO.layer = gameObject.layer;
+                for (int j = 0; j < projectileGO.transform.GetChildCount(); j++)
                 {
-                    projectile1.transform.GetChild(j).gameObject.layer = gameObject.layer;
+                    projectileGO.transform.GetChild(j).gameObject.layer = gameObject.layer;
                 }
                 float spread0 = initalSpread + i * spreadDelta;
 
 
-                projectile1.SetActiveRecursively(true);
+                projectileGO.SetActiveRecursively(true);
 
-                projectile1.transform.position = transform.position;
-                projectile1.transform.rotation = Quaternion.identity;
+                projectileGO.transform.position = transform.position;
+                projectileGO.transform.rotation = Quaternion.identity;
 
                 Vector3 p1 = target.position;
                 Vector3 dir0 = p1 - transform.position;
@@ -81,9 +81,9 @@ public class ProjectileWeapon : Weapon
                 // Aim point 15 units along the rotated direction; spread rotates about the
                 // vertical axis.
                 p1 = transform.position + Quaternion.AngleAxis(spread0, Vector3.up) * dir0.normalized * 15.0f;
-                projectile1.SendMessage("setDamage", getDamage());
+                projectileGO.SendMessage("setDamage", getDamage());
 
-                Projectile projectile = projectile1.GetComponent<Projectile>();
+                Projectile projectile = projectileGO.GetComponent<Projectile>();
 
                 if (projectile)
                 {

@@ -24,18 +24,18 @@ public class SoldierHelper : MonoBehaviour {
 	/// </summary>
 	public static BaseUnit findClosestAlly(BaseUnit unit, Vector3 currentPos, int layer) {
 		
-		float closestDist = 1000000f;
-		BaseUnit closestUnit = null;
+		float lowestHealth = 1000000f;
+		BaseUnit mostWounded = null;
 		
 		if ( m_baseUnits != null ) {
 			
-			foreach( BaseUnit tag in m_baseUnits ) {
-				if ( tag != null && tag != unit && tag.isAlive() && tag.isHealer == false &&  !tag.isInvincible() && tag.getLayer() == layer ) {
-					float healthScalar = tag.getHealthAsScalar();
+			foreach( BaseUnit other in m_baseUnits ) {
+				if ( other != null && other != unit && other.isAlive() && other.isHealer == false &&  !other.isInvincible() && other.getLayer() == layer ) {
+					float healthScalar = other.getHealthAsScalar();
 					
-						if ( healthScalar < closestDist ) {
-							closestUnit = tag;
-							closestDist = healthScalar;
+						if ( healthScalar < lowestHealth ) {
+							mostWounded = other;
+							lowestHealth = healthScalar;
 						}
 				}
 				
@@ -43,17 +43,17 @@ public class SoldierHelper : MonoBehaviour {
 			}
 		}
 		
-		return closestUnit;
+		return mostWounded;
 	}
 	
-	public static void healArea(Vector3 currentPos, float aoe, int layer, float damage) {
+	public static void healArea(Vector3 currentPos, float aoe, int layer, float health) {
 		
 		if ( m_baseUnits != null ) {
 			
-			foreach( BaseUnit tag in m_baseUnits ) {
-				if ( tag != null  && tag.isAlive()  &&  !tag.isInvincible() &&  tag.getLayer() == layer ) {
+			foreach( BaseUnit other in m_baseUnits ) {
+				if ( other != null  && other.isAlive()  &&  !other.isInvincible() &&  other.getLayer() == layer ) {
 					
-					Vector3 pos = tag.getPosition();
+					Vector3 pos = other.getPosition();
 					// The check uses horizontal distance only, because height is flattened to the
 					// caster's y.
 					pos.y = currentPos.y;
@@ -63,8 +63,8 @@ public class SoldierHelper : MonoBehaviour {
 
 					if ( dist < aoe ) {
 						
-						Debug.Log("heal" + tag.name);	
-						tag.heal(damage);
+						Debug.Log("heal" + other.name);	
+						other.heal(health);
 					}
 				}
 			
@@ -77,18 +77,18 @@ public class SoldierHelper : MonoBehaviour {
 		
 		if ( m_baseUnits != null ) {
 			
-			foreach( BaseUnit tag in m_baseUnits ) {
+			foreach( BaseUnit other in m_baseUnits ) {
 				// Hits every layer except the caster's own, so friendly units are spared.
-				if ( tag != null  && tag.isAlive()  &&  !tag.isInvincible() &&  tag.getLayer() != layer ) {
+				if ( other != null  && other.isAlive()  &&  !other.isInvincible() &&  other.getLayer() != layer ) {
 					
-					Vector3 pos = tag.getPosition();
+					Vector3 pos = other.getPosition();
 					pos.y = currentPos.y;
 					
 					Vector3 delta = currentPos - pos;
 					float dist = delta.magnitude;
 					
 					if ( dist < aoe ) {
-						tag.damage(damage);
+						other.damage(damage);
 					}
 					
 
@@ -109,20 +109,20 @@ public class SoldierHelper : MonoBehaviour {
 		
 		if ( m_baseUnits != null ) {
 			
-			foreach( BaseUnit tag in m_baseUnits ) {
+			foreach( BaseUnit other in m_baseUnits ) {
 			
 				// Allies share a layer, so any other layer counts as hostile. Distance is full 3D
 				// here, while attack checks use only x.
-				if ( tag != null   && !tag.isInvincible() && tag.isAlive() &&  tag.getLayer() != layer) {
+				if ( other != null   && !other.isInvincible() && other.isAlive() &&  other.getLayer() != layer) {
 					
-					Vector3 pos = tag.getPosition();
+					Vector3 pos = other.getPosition();
 					
 					Vector3 delta = currentPos - pos;
 					float dist = delta.magnitude;
 
 					if ( dist < closestDist ) {
 
-						closestUnit = tag;
+						closestUnit = other;
 						
 						closestDist = dist;
 					}

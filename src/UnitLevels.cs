@@ -75,10 +75,10 @@ public class UnitLevels : MonoBehaviour {
     return ret;
   }
 
-  public int getPlayerLevel( int unitLevel ) {
-    GlobalShop.ShopID ID = GlobalShop.getShopID( unitLevel );
-    int price = GlobalShop.getCurrentLevel( ID, 1);
-    return price;
+  public int getPlayerLevel( int unitIndex ) {
+    GlobalShop.ShopID ID = GlobalShop.getShopID( unitIndex );
+    int level = GlobalShop.getCurrentLevel( ID, 1);
+    return level;
   }
 
   /// <summary>
