@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The battle jobs, through the host's battle scenes.</summary>
+/// <summary>The battle, through the host's battle scenes.</summary>
 public class BattleTests
 {
 	private static SpawnBase s_spawnBase;

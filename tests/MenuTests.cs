@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior( DisableTestParallelization = true )]
 
-/// <summary>The menu jobs, driven through the host's commands on scene 0.</summary>
+/// <summary>The menu, driven through the host's commands on scene 0.</summary>
 public class MenuTests
 {
 	public static string run( params string[] lines )
