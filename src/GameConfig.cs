@@ -11,7 +11,7 @@ public class GameConfig : MonoBehaviour
 
     public static void setPaused(bool paused)
     {
-        m_paused = !paused ? 0 : 1;
+        m_paused = paused ? 1 : 0;
     }
 
     public static void togglePause()
