@@ -360,8 +360,6 @@ public class BaseUnit : MonoBehaviour {
 					
 
 					
-					Vector3 vTargetPosition = m_target.getPosition();
-					vTargetPosition.z = transform.position.z;
 					
 					Vector3 runDir = new Vector3(xDir,0,0);
 				

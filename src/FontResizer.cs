@@ -41,9 +41,7 @@ public class FontResizer : MonoBehaviour
             {
 
 
-                Font font;
-                string str = "Fonts/" + gt.font.name + "_smaller";
-                font = (Font)Resources.Load(str);
+                Font font = (Font)Resources.Load("Fonts/" + gt.font.name + "_smaller");
                 Debug.Log("fnt" + font);
                 if (font)
                 {

@@ -52,12 +52,6 @@ public class Healer : BaseUnit {
 		// atEndPoint().
 		if ( m_target && !atEndPoint()) {
 		
-			Vector3 vTargetPosition = m_target.getPosition();
-			
-		    vTargetPosition.x += attackRange * 1.8f * xdir;
-
-			vTargetPosition.y = 0.0f;
-			vTargetPosition.z = 0.0f;
 			
 			
 			
@@ -65,8 +59,6 @@ public class Healer : BaseUnit {
 			float dx = dir.magnitude;
 				if ( Mathf.Abs(dx) > 0.1f ) {
 
-					Vector3 dlook = m_target.getPosition();
-					dlook.y = transform.position.y;
 					
 					
 					Vector3 runDir = dir.normalized;
