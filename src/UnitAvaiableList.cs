@@ -32,7 +32,6 @@ public class UnitAvaiableList : MonoBehaviour {
       }
     }
 
-    int shown = 0;
     bool[] used = new bool[ m_unitButtons.Length ];
     for( int ii = 0; ii < used.Length; ++ii ) {
       used[ii] = false;
@@ -52,7 +51,6 @@ public class UnitAvaiableList : MonoBehaviour {
           go.transform.position = new Vector3( 0.5f, 0.89f, go.transform.position.z );
           go.SetActiveRecursively( true );
           m_unitButtons[unit].resize();
-          shown++;
         }
       }
     }
